@@ -19,25 +19,25 @@ public class FloatToAudioZone : NiModularBase
 	/// The impulse sink that updates all the audio clips
 	/// </summary>
 	[HideInInspector]
-	public ImpulseSink impulseSink;
+	public ImpulseSink impulseSink = new ImpulseSink();
 	
 	/// <summary>
 	/// The volume input.
 	/// </summary>
 	[HideInInspector]
-	public FloatPuller volumeInput;
+	public FloatPuller volumeInput = new FloatPuller();
 	
 	/// <summary>
 	/// The pitch input.
 	/// </summary>
 	[HideInInspector]
-	public FloatPuller pitchInput;
+	public FloatPuller pitchInput = new FloatPuller();
 	
 	/// <summary>
 	/// The zone input. Place this in the range of your AudioZones to control playback.
 	/// </summary>
 	[HideInInspector]
-	public FloatPuller zoneInput;
+	public FloatPuller zoneInput = new FloatPuller();
 
 	/// <summary>
 	/// The audio source the module uses initially, which is copied to support all the clips.

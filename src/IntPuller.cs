@@ -46,7 +46,7 @@ public class IntPuller : NiModularBase.Port {
 							break;
 						case Blending.Average:
                             float previousValues = result / blendersApplied * (blendersApplied - 1);
-                            float thisValue = portInt.Value / blendersApplied;
+                            float thisValue = (float) portInt.Value / blendersApplied;
                             result = previousValues + thisValue;
 							break;
 						}
