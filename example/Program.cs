@@ -81,7 +81,7 @@ public static class Program {
 		scene.Load ();
 
 		Console.WriteLine ("1. Graph links");
-		foreach (NiModularBase module in new NiModularBase[] {seven, blend, selector, cc}) {
+		foreach (NiModularBase module in new NiModularBase[] {seven, blend, selector, colours}) {
 			Console.Write ("   " + module.name + ": identifiers");
 			foreach (NiModularBase.Port port in module.ListPorts ())
 				Console.Write (" " + port.identifier + " (" + port.connections.FindAll (c => c.targetConnection != null).Count + " linked)");
