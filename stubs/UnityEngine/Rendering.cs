@@ -1,6 +1,7 @@
 // Stands in for the Unity engine's rendering and gizmos. Nothing is drawn: Graphics.Blit and Gizmos
 // keep a trace of each call, for the example and the tests to read.
 using System.Collections.Generic;
+using System.Reflection;
 
 namespace UnityEngine {
 
@@ -65,14 +66,18 @@ namespace UnityEngine {
 		/// </summary>
 		public void Render () {
 			List<Component> effects = new List<Component> ();
+			List<MethodInfo> renders = new List<MethodInfo> ();
 			foreach (Component component in gameObject.GetComponents ()) {
-				if (component is Behaviour && ((Behaviour) component).enabled && component.Method ("OnRenderImage") != null)
+				MethodInfo render = component.Method ("OnRenderImage");
+				if (component is Behaviour && ((Behaviour) component).enabled && render != null) {
 					effects.Add (component);
+					renders.Add (render);
+				}
 			}
 			RenderTexture source = new RenderTexture {name = name};
 			for (int i = 0; i < effects.Count; i ++) {
 				RenderTexture destination = i == effects.Count - 1 ? targetTexture : new RenderTexture {name = name + " after " + effects[i].GetType ().Name};
-				effects[i].Method ("OnRenderImage").Invoke (effects[i], new object[] {source, destination});
+				renders[i].Invoke (effects[i], new object[] {source, destination});
 				source = destination;
 			}
 		}
