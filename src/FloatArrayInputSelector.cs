@@ -45,6 +45,6 @@ public class FloatArrayInputSelector : NiModularBase {
 	}
 
 	private float[] GetValue () {
-		return selectableInputs[selector.GetValue()].input.GetValue();
+		return selectableInputs[Mathf.Clamp(selector.GetValue(), 0, selectableInputs.Length - 1)].input.GetValue();
 	}
 }

@@ -10,7 +10,7 @@ public class FloatArrayPuller : NiModularBase.Port {
 	private float[] defaultValue = new float[1];
 
 	/// <summary>
-	/// Blends all connected arrays element by element into an array as long as the longest source.
+	/// Blends all connected non-empty arrays element by element into an array as long as the longest source.
 	/// With no linked connections the result is a one-element zero array.
 	/// </summary>
 	public float[] GetValue () {
@@ -31,6 +31,8 @@ public class FloatArrayPuller : NiModularBase.Port {
 		float[] floatArray = new float[highestLength];
 		for (int i = 0; i < sources.Count; i ++) {
 			float[] blenderFloatArray = sources[i];
+			if (blenderFloatArray.Length == 0)
+				continue;
 			for (int j = 0; j < highestLength; j ++) {
 				if (blendersApplied == 1) {
 					floatArray[j] = GetFloatAtIndex(blenderFloatArray, j);

@@ -180,6 +180,7 @@ public class ModuleTests {
 		Scene scene = new Scene ();
 		Probe probe = scene.Add<Probe> ("Probe", m => m.stringInput.defaultString = "default");
 		scene.Link (scene.Add<StaticFloatArray> ("Three", m => m.floatArray = new float[] {1f, 2f, 3f}).output, probe.arrayInput);
+		scene.Link (scene.Add<StaticFloatArray> ("Empty", m => m.floatArray = new float[0]).output, probe.arrayInput);
 		scene.Link (scene.Add<StaticFloatArray> ("Two", m => m.floatArray = new float[] {10f, 20f}).output, probe.arrayInput);
 		scene.Link (Text (scene, "a").output, probe.stringInput);
 		scene.Link (Text (scene, null).output, probe.stringInput);
