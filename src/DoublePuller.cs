@@ -65,9 +65,9 @@ public class DoublePuller : NiModularBase.Port
                             case Blending.Average:
                                 // Running mean where valuesCount is the count including this
                                 // value: inputs 2, 4, 9 give 3, then 3/3*2 + 9/3 = 5.
-                                double a = value / valuesCount * (valuesCount - 1);
-                                double b = data.Value / valuesCount;
-                                value = a + b;
+                                double previousValues = value / valuesCount * (valuesCount - 1);
+                                double thisValue = data.Value / valuesCount;
+                                value = previousValues + thisValue;
                                 break;
                         }
                     }

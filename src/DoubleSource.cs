@@ -30,8 +30,7 @@ public class DoubleSource : NiModularBase.Port
         double? data = onGetValue();
         if (data.HasValue) {
             // Narrowed to float before rounding, and halves round to even.
-            var rounded = Mathf.RoundToInt((float)data.Value);
-            return rounded;
+            return Mathf.RoundToInt((float)data.Value);
         }
         else
         {
