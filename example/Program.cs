@@ -1,5 +1,5 @@
 // Plays the engine's part: builds small scenes of modules, sends them the engine's messages, steps
-// frames, sends OSC messages and prints what each job gave.
+// frames, sends OSC messages and prints what each module gave.
 using System;
 using System.Collections;
 using UnityEngine;

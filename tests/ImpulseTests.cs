@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 9 to 12: impulses each frame, and the audio modules they drive.
+/// Impulses each frame, and the audio modules they drive.
 /// </summary>
 public class ImpulseTests {
 

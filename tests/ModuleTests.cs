@@ -6,8 +6,8 @@ using Xunit;
 [assembly: CollectionBehavior (DisableTestParallelization = true)]
 
 /// <summary>
-/// Jobs 1 to 8: links, sources, pullers, iterator, selectors and CCToInt, in scenes built as the
-/// example builds them.
+/// Links, sources, pullers, iterator, selectors and CCToInt, in scenes built as the example
+/// builds them.
 /// </summary>
 public class ModuleTests {
 

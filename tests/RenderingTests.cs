@@ -2,7 +2,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Jobs 13 and 14: image effects rendered by a camera, and gizmos.
+/// Image effects rendered by a camera, and gizmos.
 /// </summary>
 public class RenderingTests {
 
